@@ -1,0 +1,15 @@
+using PribeBex;
+
+namespace PribeBex
+{
+     class Program
+    {
+        /// <summary>
+        /// The entry point. The whole game loop runs inside Tools.GameStart.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            Tools.GameStart();
+        }
+    }
+}
