@@ -1,4 +1,4 @@
-using GameObj;
+using static PribeBex.GameObj;
 
 using System;
 using System.Collections.Generic;

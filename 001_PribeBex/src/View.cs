@@ -369,7 +369,7 @@ class View
 	public static void OutputDisplay()
 	{
 		// Width 81 leaves room for the 80-column rows, so they do not wrap onto the next line.
-		Console.WindowWidth = 81;
+		if (OperatingSystem.IsWindows()) Console.WindowWidth = 81;
 		Console.CursorVisible = false;
 
 		StringBuilder sb = new StringBuilder();
