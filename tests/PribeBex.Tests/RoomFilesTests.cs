@@ -36,17 +36,18 @@ namespace PribeBex.Tests
             Assert.False(Assert.Single(tower.monsterList).Attackable());
             Assert.NotEqual("", Assert.Single(tower.monsterList).Talk());
 
+            List<(int x, int y)> rooms = Cells(Tools.worldMap).ToList();
             // Fought monsters drop their loot where they stand.
-            foreach ((int x, int y) in Cells(Tools.worldMap))
+            foreach ((int x, int y) in rooms)
             {
                 Tools.currentPosition = new Tools.PlayerPos(x, y);
                 foreach (Monster monster in Tools.worldMap[x, y].monsterList.Where(m => m.Attackable()))
                     monster.Damage(monster.TotalHP());
             }
-            List<string> quests = Cells(Tools.worldMap).SelectMany(c => Tools.worldMap[c.x, c.y].inventory)
+            List<string> quests = rooms.SelectMany(c => Tools.worldMap[c.x, c.y].inventory)
                 .Where(i => i.slot == "quest").Select(i => i.name).ToList();
             Assert.Equal(3, quests.Distinct().Count());
-            Assert.Single(Cells(Tools.worldMap), c => Tools.worldMap[c.x, c.y].shortDis == "Broken Portal");
+            Assert.Single(rooms, c => Tools.worldMap[c.x, c.y].shortDis == "Broken Portal");
 
             Room[,] home = Load("RealWorld2.txt");
             Assert.NotNull(home[10, 23].shortDis);
