@@ -37,8 +37,7 @@ namespace PribeBex
         // input from file
         public static string GetFromFile(string filePath)
         {
-            // When opening fails the error is printed but rd stays null, so the ReadToEnd that
-            // follows throws a NullReferenceException.
+            // When opening fails the error is printed and thrown on to the caller.
             StreamReader rd = null;
 
             try
@@ -50,6 +49,7 @@ namespace PribeBex
                 Console.WriteLine("ERROR: File '" + filePath + "' could not be read.");
                 Console.WriteLine("Problem: " + err.Message);
                 Console.WriteLine("Please Try again.");
+                throw;
             }
             string fContent = rd.ReadToEnd();
             rd.Close();
@@ -984,8 +984,8 @@ namespace PribeBex
             }
         }
         /// <summary>
-        /// The last map; the game ends once a room's enter event reads exactly "Thank you for
-        /// playing". Each other menu step is followed by a redraw and a wait for a key.
+        /// The last map; the game ends on quit or once a room's enter event reads exactly "Thank
+        /// you for playing". Each other menu step is followed by a redraw and a wait for a key.
         /// </summary>
         static void BackHome()
         {
@@ -997,7 +997,7 @@ namespace PribeBex
             Update();
             while (!playing)
             {
-                PlayerMenuChoice();
+                playing = PlayerMenuChoice() == "quit";
 
                 if (worldMap[currentPosition.x, currentPosition.y].enterEvent == "Thank you for playing")
                 {
@@ -1012,11 +1012,12 @@ namespace PribeBex
 
         /// <summary>
         /// Order matters: the first map, then the second map keeping the 18,48 position set on
-        /// leaving the first, then the home map. Quitting the second map also goes on to BackHome.
+        /// leaving the first, then the home map. Quitting any map ends the game.
         /// </summary>
         public static void GameStart()
         {
             PlayerStart();
+            if (View.currentMenu == "quit") return;
             worldMap = Tools.RoomInput(GetFromFile("OtherWorld.txt"));
             Update();
             while (PlayerMenuChoice() != "quit")
@@ -1028,6 +1029,7 @@ namespace PribeBex
                     break;
                 }
             }
+            if (View.currentMenu == "quit") return;
             BackHome();
         }
 

@@ -129,7 +129,7 @@ class View
 				if (enterMessage[eChar] == '|') { ELine++; ECharacter = -1; }
 				else { description[ECharacter, ELine] = enterMessage[eChar]; }
 
-				if (ECharacter < 62) { ECharacter++; }
+				if (ECharacter < 63) { ECharacter++; }
 				if (ECharacter > 62) { ECharacter = 0; ELine++; }
 
 				// Row 11 is the last shown row. It is used for the prompt, and the page waits for
@@ -191,8 +191,8 @@ class View
 						if (longDescription[x] == '|') { y++; character = -1; }
 						else { description[character, y] = longDescription[x]; }
 
-						if (character < 62) { character++; }
-						if (character > 62) { longDescription = longDescription.Remove(0,62); character = 0; y++; }
+						if (character < 63) { character++; }
+						if (character > 62) { character = 0; y++; }
 					}
 					// Monster lines come after the description, then one row is skipped before the
 					// items.
@@ -202,6 +202,7 @@ class View
 					{
 						for (int m = 0; m < Tools.worldMap[Tools.currentPosition.x, Tools.currentPosition.y].monsterList.Length; m++)
 						{
+							if (m > 0) { y++; }//each monster on its own row
 							if (Tools.worldMap[Tools.currentPosition.x, Tools.currentPosition.y].monsterList[m].IsAlive())
 							{
 								string states = Tools.worldMap[Tools.currentPosition.x, Tools.currentPosition.y].monsterList[m].MonsterName();
@@ -262,10 +263,16 @@ class View
 	private static void BuildMap()//Map area
 	{
 
-		int mapX = 0;
+		// Cells off the world are never scanned, so they stay 'X' (blocked). Near the edge the
+		// counts start past the window's columns and rows that lie off the world.
+		for (int x = 0; x < 13; x++)
+		{for (int y = 0; y < 13; y++)
+			{ map[x, y] = 'X'; }
+		}
+		int mapX = Math.Max(0, 6 - Tools.currentPosition.x);
 		for (int x = 0; x < 150; x++)
 		{
-			int mapY = 0;
+			int mapY = Math.Max(0, 6 - Tools.currentPosition.y);
 			for (int y = 0; y < 150;y++ )
 			{
 				if (x >= Tools.currentPosition.x - 6 && x <= Tools.currentPosition.x + 6 &&//If is incurent map X
@@ -322,8 +329,8 @@ class View
 			if (combatText[x] == '\n') { line++; character = -1; }
 			else { description[character, line] = combatText[x]; }
 
-			if (character < 62) { character++; }
-			if (character > 62) { combatText = combatText.Remove(0, 62); character = 0; line++; }
+			if (character < 63) { character++; }
+			if (character > 62) { character = 0; line++; }
 		}
 
 		for (int x = 0; x < 63; x++)
