@@ -129,7 +129,7 @@ class View
 				if (enterMessage[eChar] == '|') { ELine++; ECharacter = -1; }
 				else { description[ECharacter, ELine] = enterMessage[eChar]; }
 
-				if (ECharacter < 63) { ECharacter++; }
+				ECharacter++;
 				if (ECharacter > 62) { ECharacter = 0; ELine++; }
 
 				// Row 11 is the last shown row. It is used for the prompt, and the page waits for
@@ -191,7 +191,7 @@ class View
 						if (longDescription[x] == '|') { y++; character = -1; }
 						else { description[character, y] = longDescription[x]; }
 
-						if (character < 63) { character++; }
+						character++;
 						if (character > 62) { character = 0; y++; }
 					}
 					// Monster lines come after the description, then one row is skipped before the
@@ -329,7 +329,7 @@ class View
 			if (combatText[x] == '\n') { line++; character = -1; }
 			else { description[character, line] = combatText[x]; }
 
-			if (character < 63) { character++; }
+			character++;
 			if (character > 62) { character = 0; line++; }
 		}
 
