@@ -64,8 +64,7 @@ namespace PribeBex
             // throws when the room is stored. Cells with no room stay null.
             GameObj.Room[,] roomMap = new GameObj.Room[150, 150];
 
-            string fullFile = inputFile;
-            string[] workingRoomList = fullFile.Split('\n');
+            string[] workingRoomList = inputFile.Split('\n');
 
             for (int k = 0; k < workingRoomList.Length; k++)
             {
@@ -146,9 +145,8 @@ namespace PribeBex
                             string itemStatus = "";
                             int itemBuf = 0;
 
-                            foreach (string itemCom in preItemSplit)
+                            foreach (string commaSplit in preItemSplit)
                             {
-                                string commaSplit = itemCom;
                                 if (commaSplit.Trim() != "")
                                 {//items
                                     // Substring(0, 2) is taken before trimming, so a field with a
@@ -178,26 +176,24 @@ namespace PribeBex
                             //effect stats
                             foreach (string effValue in effSplit)
                             {
-                                string effecces = effValue;//new item effects here
-
-                                if (effecces.Trim() != "")
+                                if (effValue.Trim() != "")
                                 {
-                                    switch (effecces.Substring(0, 2))//label identifiers
+                                    switch (effValue.Substring(0, 2))//label identifiers
                                     {
                                         case "H:":
-                                            itemToHit = int.Parse(effecces.Remove(0, 2).Trim());
+                                            itemToHit = int.Parse(effValue.Remove(0, 2).Trim());
                                             break;
                                         case "D:":
-                                            itemDamage = int.Parse(effecces.Remove(0, 2).Trim());
+                                            itemDamage = int.Parse(effValue.Remove(0, 2).Trim());
                                             break;
                                         case "M:":
-                                            itemMC = int.Parse(effecces.Remove(0, 2).Trim());
+                                            itemMC = int.Parse(effValue.Remove(0, 2).Trim());
                                             break;
                                         case "S:":
-                                            itemStatus = effecces.Trim().Remove(0, 2);
+                                            itemStatus = effValue.Trim().Remove(0, 2);
                                             break;
                                         case "B:":
-                                            itemBuf = int.Parse(effecces.Remove(0, 2).Trim());
+                                            itemBuf = int.Parse(effValue.Remove(0, 2).Trim());
                                             break;
                                     }//end switch
                                 }
@@ -249,10 +245,8 @@ namespace PribeBex
                             List<string> talkStateStrings = new List<string>();
                             List<GameObj.Talking> tempTalkingList = new List<GameObj.Talking>();
 
-                            foreach (string monsterPiece in monsterSplit)
+                            foreach (string piece in monsterSplit)
                             {
-                                string piece = monsterPiece;
-
                                 //split by what type of information there is
                                 if (piece.Trim() != "")
                                 {
@@ -289,10 +283,8 @@ namespace PribeBex
 
                                     if (piece.Contains("Attk:"))
                                     {//multiple
-                                        string temp = piece.Remove(0, 5).Trim();
-
                                         //sub string break down
-                                        string[] attackSplit = temp.Split(';');
+                                        string[] attackSplit = piece.Remove(0, 5).Trim().Split(';');
 
                                         //not final, working attack values
                                         //these will get reset when making attack class
@@ -332,29 +324,28 @@ namespace PribeBex
                                         string[] lootPiece = monsterLoot.Split(';');
 
                                         GameObj.InventoryItem tempLootItem = new GameObj.InventoryItem();
-                                        List<GameObj.ItemEffect> tempLootEffString = new List<GameObj.ItemEffect>();
 
                                         //not final, working values for label types in description/string
                                         //these will get reset when making inventoryItem class
                                         string name = "", description = "", eff = "", type = "";
 
-                                        foreach (string sFSubString in lootPiece)
+                                        foreach (string lootField in lootPiece)
                                         {//sub string break down
-                                            if (sFSubString.Trim() != "")
+                                            if (lootField.Trim() != "")
                                             {
-                                                switch (sFSubString.Substring(0, 2))//label identifiers
+                                                switch (lootField.Substring(0, 2))//label identifiers
                                                 {
                                                     case "N:":
-                                                        name = sFSubString.Trim().Remove(0, 2);
+                                                        name = lootField.Trim().Remove(0, 2);
                                                         break;
                                                     case "D:":
-                                                        description = sFSubString.Trim().Remove(0, 2);
+                                                        description = lootField.Trim().Remove(0, 2);
                                                         break;
                                                     case "E:":
-                                                        eff = sFSubString.Trim().Remove(0, 2);
+                                                        eff = lootField.Trim().Remove(0, 2);
                                                         break;
                                                     case "T:":
-                                                        type = sFSubString.Remove(0, 2).Trim().ToLower();
+                                                        type = lootField.Remove(0, 2).Trim().ToLower();
                                                         break;
                                                 }
                                             }
@@ -371,28 +362,26 @@ namespace PribeBex
                                         string[] lootEffStringSplit = eff.Trim().Split('#');
 
                                         //effect stats
-                                        foreach (string effName in lootEffStringSplit)
+                                        foreach (string effValue in lootEffStringSplit)
                                         {
-                                            string effPrep = effName;//new item effects here
-
-                                            if (effPrep.Trim() != "")
+                                            if (effValue.Trim() != "")
                                             {
-                                                switch (effPrep.Substring(0, 2))//label identifiers
+                                                switch (effValue.Substring(0, 2))//label identifiers
                                                 {
                                                     case "H:":
-                                                        itemToHit = int.Parse(effPrep.Remove(0, 2).Trim());
+                                                        itemToHit = int.Parse(effValue.Remove(0, 2).Trim());
                                                         break;
                                                     case "D:":
-                                                        itemDamage = int.Parse(effPrep.Remove(0, 2).Trim());
+                                                        itemDamage = int.Parse(effValue.Remove(0, 2).Trim());
                                                         break;
                                                     case "M:":
-                                                        itemMC = int.Parse(effPrep.Remove(0, 2).Trim());
+                                                        itemMC = int.Parse(effValue.Remove(0, 2).Trim());
                                                         break;
                                                     case "S:":
-                                                        itemStatus = effPrep.Trim().Remove(0, 2);
+                                                        itemStatus = effValue.Trim().Remove(0, 2);
                                                         break;
                                                     case "B:":
-                                                        itemBuf = int.Parse(effPrep.Remove(0, 2).Trim());
+                                                        itemBuf = int.Parse(effValue.Remove(0, 2).Trim());
                                                         break;
                                                 }
                                             }
@@ -431,22 +420,22 @@ namespace PribeBex
                             //elements in string format
                             foreach (string str in talkStateStrings)
                             {
-                                string[] brokenU1A3Talk = str.Split(';');
-                                for (int p = 0; p < brokenU1A3Talk.Length; p++)
+                                string[] talkParts = str.Split(';');
+                                for (int p = 0; p < talkParts.Length; p++)
                                 {
                                     // Each talk part needs at least four characters, or Substring
                                     // throws; the four letter tags InS:, Say: and Out: decide the
                                     // field.
-                                    switch (brokenU1A3Talk[p].Substring(0, 4).Trim())
+                                    switch (talkParts[p].Substring(0, 4).Trim())
                                     {
                                         case "InS:":
-                                            tempInStateTalk = brokenU1A3Talk[p].Remove(0, 4).Trim();
+                                            tempInStateTalk = talkParts[p].Remove(0, 4).Trim();
                                             break;
                                         case "Say:":
-                                            tempSayTalk = brokenU1A3Talk[p].Remove(0, 4).Trim();
+                                            tempSayTalk = talkParts[p].Remove(0, 4).Trim();
                                             break;
                                         case "Out:":
-                                            tempOutStateTalk = brokenU1A3Talk[p].Remove(0, 4).Trim();
+                                            tempOutStateTalk = talkParts[p].Remove(0, 4).Trim();
                                             break;
                                     }
                                     // A Talking entry is emitted once all three values are set,
@@ -642,8 +631,7 @@ namespace PribeBex
                     }
                     else
                     {
-                        List<string> tempStringList = new List<string>();
-                        tempStringList = View.backpack.ToList();
+                        List<string> tempStringList = View.backpack.ToList();
                         // The "Empty" entry is removed from the shown list when other items exist,
                         // so row r of the list maps to inventory slot r + 1; e.g. row 0 uses
                         // Player.inventory[1].
