@@ -528,7 +528,7 @@ namespace PribeBex
 
             // The monster, item and backpack lists are rebuilt on every key press so they reflect
             // changes from the last action.
-            View.tempMenu = null;
+            View.monsterMenu = null;
             if (worldMap[currentPosition.x, currentPosition.y].HasMonsters())
             {
                 List<string> tempList = new List<string>();
@@ -536,7 +536,7 @@ namespace PribeBex
                 {
                     tempList.Add(worldMap[currentPosition.x, currentPosition.y].monsterList[index].MonsterName());
                 }
-                View.tempMenu = tempList.ToArray();
+                View.monsterMenu = tempList.ToArray();
             }
 
             View.itemMenu = null;
@@ -564,7 +564,7 @@ namespace PribeBex
             switch (View.currentMenu)
             {
                 case "attack":
-                    View.selectedMenu = View.tempMenu;
+                    View.selectedMenu = View.monsterMenu;
                     // Leaving an empty or overrun attack menu sets the row to 3, and the take menu
                     // below sets it to 1; these rows appear to point back at the matching main
                     // menu entry.
@@ -597,7 +597,7 @@ namespace PribeBex
                     }
                     break;
                 case "interact":
-                    View.selectedMenu = View.tempMenu;
+                    View.selectedMenu = View.monsterMenu;
                     if (!worldMap[currentPosition.x, currentPosition.y].HasMonsters() || View.cursorLocation[1] > View.selectedMenu.Length - 1)
                     {
                         View.cursorLocation[0] = 0;
@@ -686,7 +686,7 @@ namespace PribeBex
                 case "move":
                     View.currentMenu = "move";
                     View.selectedMenu = View.move;
-                    View.tempMenu = null;
+                    View.monsterMenu = null;
                     Update();
                     // PlayerMove returns true after each arrow key, so the loop keeps moving and
                     // redrawing until any other key.
@@ -886,7 +886,7 @@ namespace PribeBex
                     View.BuildFightDisplay(textResponse);
                 }
             }//end while(risingAction)
-        }//end PlayerMenuCombat
+        }//end PlayerMenuFight
 
         /// <summary>
         /// Moves one step per arrow key, undoing the step when the target cell has no room. Returns
@@ -937,7 +937,7 @@ namespace PribeBex
                 }//end main menu sub switch
             }//end main menu loop
             return true;
-        }//end PlayerMenu
+        }//end PlayerMove
 
         static void Update()
         {
@@ -977,15 +977,15 @@ namespace PribeBex
         /// </summary>
         static void BackHome()
         {
-            bool playing = false;
+            bool quit = false;
             worldMap = Tools.RoomInput(GetFromFile("RealWorld2.txt"));
             currentPosition = new PlayerPos(10, 23);
 
 
             Update();
-            while (!playing)
+            while (!quit)
             {
-                playing = PlayerMenuChoice() == "quit";
+                quit = PlayerMenuChoice() == "quit";
 
                 if (worldMap[currentPosition.x, currentPosition.y].enterEvent == "Thank you for playing")
                 {

@@ -36,7 +36,7 @@ class View
 	public static string[] combatMenu = new string[] { "Melee", "Magic", "Flee" }; //The combat menu
 	public static string[] itemMenu;
 	public static string[] backpack;
-	public static string[] tempMenu;
+	public static string[] monsterMenu;
 	public static string[] move = new string[] { "Press an arrow Key to move in a direction.", "   Press Any Other Key to access Menu.    " }; //The derivative menu
 
 	/// <summary>
