@@ -62,7 +62,6 @@ class View
 		int ML1 = 1; int ML2 = 11; int ML3 = 21; int statsX = 60;//The x locations of the 3 sub menus
 
 		char cursor = '>'; //The cursor
-		string[] helpText = { "Press an arrow Key to move in a direction.", "   Press Any Other Key to access Menu.    " }; //The derivative menu
 
 		string stat1 = "X:" + Tools.currentPosition.x + " Y:" + Tools.currentPosition.y;
 		string stat2 = "HP: " + Player.currentHP + "/" + Player.totalHP;
@@ -229,10 +228,9 @@ class View
 					{
 						for (int i = 0; i < Tools.worldMap[Tools.currentPosition.x, Tools.currentPosition.y].inventory.Length; i++)
 						{
-								string items = "";
 								// The leading '|' moves each item onto its own row, and the '|'
 								// itself is not drawn.
-								items = "|A " + Tools.worldMap[Tools.currentPosition.x, Tools.currentPosition.y].inventory[i].name + " is here.";
+								string items = "|A " + Tools.worldMap[Tools.currentPosition.x, Tools.currentPosition.y].inventory[i].name + " is here.";
 
 								for (int c = 0; c < items.Length; c++)
 								{
